@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api
+{
+  /// <summary>Class used to specify the native ad type.</summary>
+  public enum NativeAdType
+  {
+    /// <summary>Custom native templates.</summary>
+    CustomTemplate,
+  }
+}

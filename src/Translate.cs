@@ -1,0 +1,28 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class Translate
+{
+	/// <summary>
+	/// With "auto", the service detects the source language itself.
+	/// </summary>
+	public static IEnumerator Process(string targetLang, string sourceText, Action<string> result)
+	{
+		yield return Process("auto", targetLang, sourceText, result);
+	}
+
+	public static IEnumerator Process(string sourceLang, string targetLang, string sourceText, Action<string> result)
+	{
+		string url = "https://translate.googleapis.com/translate_a/single?client=gtx&sl=" + sourceLang + "&tl=" + targetLang + "&dt=t&q=" + WWW.EscapeURL(sourceText);
+		WWW www = new WWW(url);
+		yield return www;
+		// result is called only on success. When the request fails, the callback never runs.
+		if (www.isDone && string.IsNullOrEmpty(www.error))
+		{
+			string N = JsonUtility.ToJson(www.text);
+			string translatedText = N;
+			result(translatedText);
+		}
+	}
+}
