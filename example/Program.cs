@@ -1,13 +1,14 @@
 using System;
 using UnityEngine;
 
-/// <summary>The start: loads the scene, then runs one frame after each typed command.</summary>
+/// <summary>The start: builds the scene, runs its first frame, then takes one command a line.</summary>
 public static class Program
 {
     public static void Main()
     {
-        Engine.Load();
-        string line;
-        while ((line = Console.ReadLine()) != null && line.Trim() != "quit") Engine.Frame();
+        Scene.Build();
+        Engine.Frame();
+        Console.WriteLine("Bowling is running; type 'help' for the commands.");
+        while (!Engine.quitRequested && Commands.Run(Console.ReadLine() ?? "quit")) { }
     }
 }

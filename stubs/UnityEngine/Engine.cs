@@ -55,19 +55,28 @@ namespace UnityEngine
 
         /// <summary>
         /// Puts every static field of an assembly's types back to its first value, as in a fresh
-        /// process: a scene built after Unload starts as the program does.
+        /// process: a scene built after Unload starts as the program does. The first call notes the
+        /// first values; an object that a field began with is replaced by a new one of its kind.
         /// </summary>
         public static void ResetStatics(Assembly assembly)
         {
             foreach (Type type in assembly.GetTypes())
             {
-                if (type.ContainsGenericParameters || type.Name.StartsWith("<") || type.IsEnum || type.IsInterface) continue;
+                if (type == typeof(FirstValues) || type.ContainsGenericParameters || type.Name.StartsWith("<") || type.IsEnum || type.IsInterface) continue;
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                    if (field.IsLiteral || field.IsInitOnly) continue;
+                    if (!FirstValues.noted.TryGetValue(field, out object first)) FirstValues.noted[field] = first = field.GetValue(null);
+                    if (first is Array array) first = array.Clone();
+                    else if (first != null && !(first is string) && !first.GetType().IsValueType) first = Activator.CreateInstance(first.GetType(), true);
+                    field.SetValue(null, first);
                 }
-                type.TypeInitializer?.Invoke(null, null);
             }
+        }
+
+        private static class FirstValues
+        {
+            internal static Dictionary<FieldInfo, object> noted = new Dictionary<FieldInfo, object>();
         }
 
         /// <summary>One frame: Start, FixedUpdate and physics, Update, coroutines, clip events, LateUpdate, end of frame.</summary>
