@@ -33,10 +33,16 @@ public abstract class Play : IDisposable
 
     protected static UIManager UI => GameManager.instance.GetUIManager();
 
-    protected string Run(params string[] lines)
+    protected string Run(params string[] lines) => Printed(() =>
+    {
+        foreach (string line in lines) Commands.Run(line);
+    });
+
+    /// <summary>What the game printed while the action ran.</summary>
+    protected string Printed(Action action)
     {
         int start = output.GetStringBuilder().Length;
-        foreach (string line in lines) Commands.Run(line);
+        action();
         return output.ToString().Substring(start);
     }
 
@@ -44,8 +50,13 @@ public abstract class Play : IDisposable
     protected string Panels() => Run("show").Split('\n').First(l => l.StartsWith("panels: ")).Substring(8).Trim();
 
     /// <summary>The text that 'show' prints for an object, or null.</summary>
-    protected string Shown(string name) =>
-        Run("show").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
+    protected string Shown(string name) => Shown(new[] { name })[0];
+
+    protected string[] Shown(params string[] names)
+    {
+        string[] lines = Run("show").Split('\n').Select(l => l.Trim()).ToArray();
+        return names.Select(n => lines.FirstOrDefault(l => l.StartsWith(n + ": "))?.Substring(n.Length + 2)).ToArray();
+    }
 
     public void Dispose()
     {

@@ -45,8 +45,11 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = string.Empty;
+        private string value = string.Empty;
         public Font font;
+
+        /// <summary>Null is kept as an empty text, as the engine does.</summary>
+        public string text { get => value; set => this.value = value ?? string.Empty; }
     }
 
     public class Image : Graphic
