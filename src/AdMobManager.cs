@@ -101,6 +101,7 @@ public class AdMobManager : MonoBehaviour
 			// Interstitials and the banner are only requested for players who have not removed
 			// ads; Show methods check NO_ADS again in case it changes later.
 			RequestInterstitial();
+			RequestStartInterstitial();
 			RequestBackInterstitial();
 			RequestBanner();
 		}

@@ -88,6 +88,8 @@ public class GameManager : MonoBehaviour
 
 		uiManager.textReward.text = "+" + adMobReward.ToString();
 
+		StartCoroutine(ShowStartInterstitial());
+
 		if(NO_ADS == 1)
 		{
 			uiManager.buttonNoAds.transition = Selectable.Transition.None;
@@ -115,7 +117,7 @@ public class GameManager : MonoBehaviour
 	{
 		yield return new WaitUntil(() => AdMobManager.interstitialStartReady == true);
 
-		if(uiManager.panelMain.activeSelf == true && gameQuit == false && GetAdMob() != null)
+		if(uiManager.panelMain.activeSelf == true && UIManager.gameQuit == false && GetAdMob() != null)
 		{
 			GetAdMob().ShowStartInterstitial();
 		}

@@ -75,7 +75,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void BuyNoAds()
     {
-        if(gManager.gameQuit == false)
+        if(UIManager.gameQuit == false)
         {
             gManager.GetFirebase().LogFirebaseEvent("PRODUCT_NO_ADS_BUTTON");
             BuyProductID(PRODUCT_NO_ADS);
@@ -97,7 +97,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void RestorePurchases()
     {
-        if(GameManager.instance.gameQuit == false)
+        if(UIManager.gameQuit == false)
         {
             if(!IsInitialized())
             {

@@ -20,7 +20,8 @@ public class Translate
 		// result is called only on success. When the request fails, the callback never runs.
 		if (www.isDone && string.IsNullOrEmpty(www.error))
 		{
-			string N = JsonUtility.ToJson(www.text);
+			// The reply is a JSON array whose first element lists the translated segments.
+			string N = System.Text.Json.JsonDocument.Parse(www.text).RootElement[0][0][0].GetString();
 			string translatedText = N;
 			result(translatedText);
 		}

@@ -1,14 +1,11 @@
-// Stand-in for the engine's scene events, social platform, networking, JSON and Android bridge
+// Stand-in for the engine's scene events, social platform, networking and Android bridge
 // (UnityEngine, UnityEngine.SceneManagement, UnityEngine.SocialPlatforms). The Android bridge only
 // records what is asked of it; WWW makes a real HTTP GET, and WWW_BASE_URL, when set, replaces the
 // scheme and host so that a run reaches a server on this machine instead.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Reflection;
-using System.Text.Json;
 using System.Threading.Tasks;
 using UnityEngine.Events;
 using UnityEngine.SocialPlatforms;
@@ -56,14 +53,6 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
 
         public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
-    }
-
-    public static class JsonUtility
-    {
-        /// <summary>The object's public fields as a JSON object; a string has none, so it gives "{}".</summary>
-        public static string ToJson(object obj) =>
-            "{" + string.Join(",", obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
-                .Select(f => JsonSerializer.Serialize(f.Name) + ":" + JsonSerializer.Serialize(f.GetValue(obj)))) + "}";
     }
 
     public class WWW : CustomYieldInstruction
