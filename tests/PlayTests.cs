@@ -164,6 +164,35 @@ public class PlayTests : Play
     }
 
     [Fact]
+    public void FollowCamerasTrackTheRollingBall()
+    {
+        StartGame("OnePlayer");
+        Transform ball = Cameras.targetToFollow.transform;
+        Run("click UIManager.Camera", "click UIManager.Camera", "click UIManager.Camera");
+        Throw(watch: 0.5f);
+        Assert.True(Cameras.ballCamera.gameObject.activeSelf);
+        Assert.Equal(ball.position.z - 1f, Cameras.ballCamera.transform.position.z, 3);
+        Run("wait 8", "click UIManager.Camera");
+        Throw(watch: 0.5f);
+        Transform topSide = Cameras.topSideCamera.transform;
+        Assert.True(Vector3.Dot(topSide.forward, (ball.position - topSide.position).normalized) > 0.999f);
+    }
+
+    [Fact]
+    public void TiltSteersAndTheScoreboardScrollsOnlyWhenTheOptionsSaySo()
+    {
+        StartGame("OnePlayer");
+        Animator scoreboard = UI.panelScoreboard.GetComponent<Animator>();
+        Transform ball = Cameras.targetToFollow.transform;
+        Run("tilt 1");
+        Throw(watch: 0.6f);
+        Assert.Equal((true, "scoreboard"), (ball.position.x > 0.1f, scoreboard.state));
+        Run("wait 8", "click UIManager.AccelerometerOnValueChanged false", "click UIManager.AutoScrollOnValueChanged false");
+        Throw(watch: 0.6f);
+        Assert.Equal((0f, "scoreboardback"), (ball.position.x, scoreboard.state));
+    }
+
+    [Fact]
     public void PauseStopsTimeAndMusicAndLeavingResetsThePinsAndSavesStats()
     {
         StartGame("OnePlayer");
