@@ -129,7 +129,7 @@ public static class Scene
         newsEffect.cam = Cam("NewsCamera", new Vector3(0f, 20f, 0f), new Vector3(0f, 20f, 1f), false);
         newsEffect.cam.transform.SetParent(news.transform);
         newsEffect.newsPaperMaterial = Asset<Material>("newsPaper");
-        newsEffect.newsPaperMaterial.mainTexture = new Texture2D(1024, 1024);
+        newsEffect.newsPaperMaterial.mainTexture = new Texture2D();
         Place(newsEffect, newsEffect.cam.gameObject, "playerName specialEventText");
 
         DiscoManager disco = Obj("Disco").AddComponent<DiscoManager>();

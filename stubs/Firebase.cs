@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableDisabled, UnavailableInvalid, UnavailableMissing, UnavailablePermission, UnavailableUpdating, UnavailableOther }
+    public enum DependencyStatus { Available, UnavailableOther }
 
     public class FirebaseApp
     {
@@ -58,10 +58,7 @@ namespace Firebase.Messaging
         public FirebaseMessage Message { get; internal set; }
     }
 
-    public class TokenReceivedEventArgs : EventArgs
-    {
-        public string Token { get; internal set; }
-    }
+    public class TokenReceivedEventArgs : EventArgs { }
 
     public static class FirebaseMessaging
     {

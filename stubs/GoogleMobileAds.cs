@@ -2,7 +2,6 @@
 // once, Show prints the ad and closes it, a rewarded video pays the reward it is set to before it
 // closes. The position enum and the client interfaces live in src/.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -10,13 +9,7 @@ namespace GoogleMobileAds.Api
     {
         public class Builder
         {
-            private readonly List<string> testDevices = new List<string>();
-
-            public Builder AddTestDevice(string deviceId)
-            {
-                testDevices.Add(deviceId);
-                return this;
-            }
+            public Builder AddTestDevice(string deviceId) => this;
 
             public AdRequest Build() => new AdRequest();
         }
@@ -39,10 +32,7 @@ namespace GoogleMobileAds.Api
         public double Amount;
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 

@@ -175,7 +175,8 @@ public class PlayTests : Play
         Run("wait 8", "click UIManager.Camera");
         Throw(watch: 0.5f);
         Transform topSide = Cameras.topSideCamera.transform;
-        Assert.True(Vector3.Dot(topSide.forward, (ball.position - topSide.position).normalized) > 0.999f);
+        Vector3 forward = topSide.rotation * new Vector3(0f, 0f, 1f), toBall = (ball.position - topSide.position).normalized;
+        Assert.True(forward.x * toBall.x + forward.y * toBall.y + forward.z * toBall.z > 0.999f);
     }
 
     [Fact]

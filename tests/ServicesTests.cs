@@ -20,7 +20,7 @@ public class ServicesTests : Play
         UnityPurchasing.TestStorePays = true;
         Run("click IAPManager.Buy300Gold", "click IAPManager.Buy900Gold", "click IAPManager.Buy1500Gold");
         Assert.Equal("2800", Shown("textCoinsStart"));
-        Run("click UIManager.Quit", "click UIManager.NoAds");
+        Run("click UIManager.Quit", "click IAPManager.BuyNoAds");
         Assert.Equal(0, GameManager.instance.NO_ADS);
         Run("click UIManager.QuitCanceled", "click UIManager.NoAds");
         Assert.Equal((1, false), (GameManager.instance.NO_ADS, UI.buttonNoAds.interactable));

@@ -48,17 +48,13 @@ namespace UnityEngine
 
     public class Texture : Object { }
 
-    public enum TextureFormat { RGB24, RGBA32 }
+    public enum TextureFormat { RGB24 }
 
-    /// <summary>Keeps its size only; pixels read back blank.</summary>
+    /// <summary>Keeps no pixels; they read back blank.</summary>
     public class Texture2D : Texture
     {
-        public Texture2D() : this(1024, 1024) { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
-
-        public int width { get; }
-        public int height { get; }
+        public Texture2D() { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight) => new Color[blockWidth * blockHeight];
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors) { }
@@ -176,8 +172,6 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) => bools[name] = value;
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         /// <summary>Host: a clip event of a state, as the engine's animation data holds it.</summary>
         public void AddClipEvent(string stateName, string method, object value = null)

@@ -19,8 +19,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target) { }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -190,7 +188,6 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }

@@ -63,7 +63,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider ? collider.transform : null;
     }
@@ -177,7 +176,7 @@ namespace UnityEngine
                 if (Enter(ray, c.Min, c.Max, out float distance) && distance < nearest)
                 {
                     nearest = distance;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, distance = distance, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, collider = c };
                 }
             }
             return hitInfo.collider != null;

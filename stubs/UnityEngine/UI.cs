@@ -5,21 +5,8 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-    public class UnityEvent
-    {
-        private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) => listeners.Add(call);
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in listeners.ToArray()) call();
-        }
-    }
 
     public class UnityEvent<T0>
     {
@@ -68,10 +55,7 @@ namespace UnityEngine.UI
         public Image image => GetComponent<Image>();
     }
 
-    public class Button : Selectable
-    {
-        public UnityEvent onClick = new UnityEvent();
-    }
+    public class Button : Selectable { }
 
     public class InputField : Selectable
     {
