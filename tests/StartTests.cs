@@ -53,6 +53,12 @@ public class StartTests : Play
     [Fact]
     public void TheBackKeyLeavesEachPanelForItsCaller()
     {
+        for (int i = 0; i < 2; i++)
+        {
+            Run("key escape");
+            Assert.Equal("PanelMain, PanelQuit", Panels());
+            Run("click UIManager.QuitCanceled");
+        }
         (string open, string panel, string after)[] trips =
         {
             ("click UIManager.Flags", "PanelFlags", "PanelMain"),

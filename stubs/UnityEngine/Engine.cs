@@ -125,11 +125,12 @@ namespace UnityEngine
 
         private static MonoBehaviour[] Behaviours() => components.OfType<MonoBehaviour>().ToArray();
 
+        /// <summary>A pass goes to the behaviours that were on and started when it began and are still on.</summary>
         private static void Broadcast(string message)
         {
-            foreach (MonoBehaviour mb in Behaviours())
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.on && b.started).ToArray())
             {
-                if (mb.on && mb.started && !mb.destroyed) Send(mb, message, Array.Empty<object>());
+                if (mb.on && !mb.destroyed) Send(mb, message, Array.Empty<object>());
             }
         }
 
