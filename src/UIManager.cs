@@ -449,8 +449,8 @@ public class UIManager : MonoBehaviour
 		// player re-enabled.
 		if (optionsScreenFrom == 0)
 		{
-			panelChooser.SetActive(true);
 			panelOptions.SetActive(false);
+			panelChooser.SetActive(true);
 		}
 		else
 		{

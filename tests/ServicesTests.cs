@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -38,6 +39,8 @@ public class ServicesTests : Play
         Assert.Contains("[ad] interstitial YOUR_START_INTERSTITIAL_AD_UNIT_ID", Run("wait 0.1"));
         string chooser = Run("click UIManager.Play");
         Assert.Contains("[ad] banner shown", chooser);
+        string options = Run("click UIManager.Options 0", "click UIManager.BackFromOptions");
+        Assert.StartsWith("[ad] banner shown", options.Split('\n').Last(l => l.StartsWith("[ad] banner")));
         string back = Run("click UIManager.BackFromChooser");
         Assert.Contains("[ad] banner hidden", back);
         Assert.Contains("[ad] interstitial YOUR_BACK_INTERSTITIAL_AD_UNIT_ID", back);
