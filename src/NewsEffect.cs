@@ -150,6 +150,7 @@ public class NewsEffect : MonoBehaviour
 
 	public void Reset(int type)
 	{
+		StopCoroutine("returnToGame");
 		cam.gameObject.SetActive(false);
 		animator.Play("idle");
 		visible = false;

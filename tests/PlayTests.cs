@@ -142,6 +142,8 @@ public class PlayTests : Play
         Assert.Equal("Turkey on screen!", Shown("specialEventText"));
         Run("touch began 540 1500");
         Assert.Equal(("PanelGame", null), (Panels(), Shown("specialEventText")));
+        Run("key escape", "click UIManager.LeaveGame", "click UIManager.ShowMenu", "wait 6");
+        Assert.DoesNotContain("PanelGame", Panels());
     }
 
     [Fact]
