@@ -343,6 +343,7 @@ public class UIManager : MonoBehaviour
 
             case 5:
                 gManager.EnablePlayer(true);
+                ShowPanelGame(true);
                 break;
 
             case 6:
@@ -456,6 +457,7 @@ public class UIManager : MonoBehaviour
 		{
 			panelOptions.SetActive(false);
             gManager.EnablePlayer(true);
+            ShowPanelGame(true);
 		}
 
 		// Settings are saved on leaving options, so slider changes made inside take effect

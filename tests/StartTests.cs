@@ -48,6 +48,10 @@ public class StartTests : Play
             Run(back);
             Assert.Equal(after, Panels());
         }
+        Run("click UIManager.Play", "click UIManager.OnePlayer", "click UIManager.LetsPlay", "click UIManager.Options 1", "click UIManager.BackFromOptions");
+        Assert.Equal("PanelGame", Panels());
+        Run("click UIManager.Shop 5", "click UIManager.BackFromShop");
+        Assert.Equal("PanelGame", Panels());
     }
 
     [Fact]
