@@ -103,6 +103,7 @@ public class AdMobManager : MonoBehaviour
 			RequestInterstitial();
 			RequestStartInterstitial();
 			RequestBackInterstitial();
+			RequestGutterInterstitial();
 			RequestBanner();
 		}
 		// The rewarded video is requested for every player, because watching it is the player's

@@ -45,6 +45,7 @@ public class ServicesTests : Play
         Assert.Contains("[ad] banner hidden", back);
         Assert.Contains("[ad] interstitial YOUR_BACK_INTERSTITIAL_AD_UNIT_ID", back);
         Assert.Contains("[ad] interstitial YOUR_INTERSTITIAL_AD_UNIT_ID", Run("click UIManager.Play", "click UIManager.OnePlayer", "click UIManager.LetsPlay"));
+        Assert.Contains("[ad] interstitial YOUR_GUTTER_INTERSTITIAL_AD_UNIT_ID", Run("click AdMobManager.ShowGutterInterstitial"));
 
         Assert.True(UI.buttonWatchAd.gameObject.activeSelf);
         RewardBasedVideoAd.Instance.reward.Amount = 25;
