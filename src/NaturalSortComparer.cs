@@ -51,11 +51,11 @@ public class NaturalSortComparer<T> : IDisposable, IComparer<string>
 		// When all shared parts match, the string with more parts is placed after the other.
 		if (value2.Length > value.Length)
 		{
-			num2 = 1;
+			num2 = -1;
 		}
 		else if (value.Length > value2.Length)
 		{
-			num2 = -1;
+			num2 = 1;
 		}
 		else
 		{

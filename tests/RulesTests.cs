@@ -40,10 +40,10 @@ public class RulesTests
     [Fact]
     public void NaturalSortOrder()
     {
-        var names = new List<string> { "a10", "a9", "b 1", "a 2" };
+        var names = new List<string> { "a10", "a9", "b 1", "a 2", "a" };
         names.Sort(new NaturalSortComparer<string>());
-        Assert.Equal(new[] { "a 2", "a9", "a10", "b 1" }, names);
+        Assert.Equal(new[] { "a", "a 2", "a9", "a10", "b 1" }, names);
         names.Sort(new NaturalSortComparer<string>(false));
-        Assert.Equal(new[] { "b 1", "a10", "a9", "a 2" }, names);
+        Assert.Equal(new[] { "b 1", "a10", "a9", "a 2", "a" }, names);
     }
 }
