@@ -28,13 +28,14 @@ public class FirebaseManager : MonoBehaviour
         dependencyStatus = FirebaseApp.CheckDependencies();
         if (dependencyStatus != Firebase.DependencyStatus.Available)
         {
-            // The continuation may run off the Unity main thread. On this path the token and
-            // message handlers are never subscribed, so only analytics gets initialised.
+            // The continuation may run off the Unity main thread.
             FirebaseApp.FixDependenciesAsync().ContinueWith(task =>
             {
                 dependencyStatus = FirebaseApp.CheckDependencies();
                 if (dependencyStatus == Firebase.DependencyStatus.Available)
                 {
+                    FirebaseMessaging.TokenReceived += OnTokenReceived;
+                    FirebaseMessaging.MessageReceived += OnMessageReceived;
                     InitializeFirebase();
                 }
                 else
@@ -114,13 +115,13 @@ public class FirebaseManager : MonoBehaviour
             // leaves the others filled in.
             try
             {
-                title.text = e.Message.Notification.Title;
+                title.text = e.Message.Notification?.Title;
             }
             catch (Exception exp) { }
 
             try
             {
-                message.text = e.Message.Notification.Body;
+                message.text = e.Message.Notification?.Body;
             }
             catch (Exception exp) { }
 
