@@ -62,7 +62,7 @@ public class DiscoManager : MonoBehaviour
         EventManager.onGameLeaved += EventManager_OnGameLeaved;
     }
 
-    private void OnDisabled()
+    private void OnDestroy()
     {
         EventManager.onGameLeaved -= EventManager_OnGameLeaved;
     }

@@ -11,10 +11,9 @@ public class PinHitSound : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unity never calls OnDisabled, so these handlers stay subscribed after the object is
-	/// disabled.
+	/// The handlers added in Start stay while the pin is only disabled, and go when it is destroyed.
 	/// </summary>
-	private void OnDisabled()
+	private void OnDestroy()
 	{
         EventManager.onGameStart -= EventManager_OnGameStart;
         EventManager.onGameLeaved -= EventManager_OnGameLeaved;

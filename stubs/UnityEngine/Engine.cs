@@ -41,12 +41,13 @@ namespace UnityEngine
             SceneManagement.SceneManager.RaiseSceneLoaded();
         }
 
-        /// <summary>Disables and drops every object, and puts the engine back as it was at start.</summary>
+        /// <summary>Disables, destroys and drops every object, and puts the engine back as it was at start.</summary>
         public static void Unload()
         {
             foreach (Component c in components.ToArray())
             {
                 if (c.on) Disable(c);
+                if (c.awoken) Send(c, "OnDestroy", Array.Empty<object>());
                 c.destroyed = true;
             }
             foreach (GameObject go in objects) go.destroyed = true;
@@ -184,6 +185,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c.on) Disable(c);
+                if (c.awoken) Send(c, "OnDestroy", Array.Empty<object>());
                 StopCoroutines(c, null);
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
