@@ -70,6 +70,7 @@ public class CameraManager : MonoBehaviour
     {   
         camFollow = false;
         returnCamera = false;
+        cameraBackspeed = 0.1f;
         mainCamera.transform.rotation = camStartRotation;
         mainCamera.transform.position = camStartPos;
         activeCameraType = FOLLOW_CAMERA;
@@ -172,7 +173,7 @@ public class CameraManager : MonoBehaviour
 
                     // Special-event shots are taken only in game modes 0 and 1, or in mode 2 when
                     // the active player is 1.
-                    if (AssemblyManager.pinAssemblyCount == 2 && PinScaner.isSpecialEventDetected)
+                    if (rollEnded && AssemblyManager.pinAssemblyCount == 2 && PinScaner.isSpecialEventDetected)
                     {
                         if (PlayersManager.CURRENT_GAME_MODE == 0 || PlayersManager.CURRENT_GAME_MODE == 1)
                         {

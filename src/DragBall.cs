@@ -161,6 +161,7 @@ public class DragBall : MonoBehaviour
 		ballSelected = false;
 		isMoved = false;
 		ballLocked = false;
+		canTilt = false;
 		projectile.transform.gameObject.GetComponent<Renderer>().enabled = true;
 
         paused = false;
@@ -202,6 +203,11 @@ public class DragBall : MonoBehaviour
 										ballSelected = false;
 										ready = false;
 									}
+								}
+								else
+								{
+									ballSelected = false;
+									ready = false;
 								}
 							}
 						}

@@ -45,6 +45,7 @@ public class GameManager : MonoBehaviour
 		else if(instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 
 		DontDestroyOnLoad(gameObject);

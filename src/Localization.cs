@@ -274,7 +274,7 @@ public class Localization : MonoBehaviour
 				continue;
 			}
 			char[] array2 = array[i].ToCharArray();
-			for (int j = 0; j < array2.Length - 1; j++)
+			for (int j = 1; j < array2.Length; j++)
 			{
 				if (array2[j] == 'ि')
 				{

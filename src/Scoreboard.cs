@@ -96,6 +96,10 @@ public class Scoreboard : MonoBehaviour
 			{
 				activePlayerOne.gameObject.SetActive(true);
 			}
+			else
+			{
+				activePlayerTwo.gameObject.SetActive(true);
+			}
 		}
 		GetComponent<TextFlash>().PlayColorChange();
 		activeCamera.text = CameraManager.activeCameraType.ToString();
@@ -369,7 +373,7 @@ public class Scoreboard : MonoBehaviour
 			{
 				text += "0";
 			}
-			else if (num % 2 == 0 && rolls[i - 1] + rolls[i] == 10)
+			else if ((num % 2 == 0 || num == 21 && rolls[i - 2] == 10 && rolls[i - 1] != 10) && rolls[i - 1] + rolls[i] == 10)
 			{
 				text += "/";
 			}
