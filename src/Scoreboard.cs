@@ -373,7 +373,7 @@ public class Scoreboard : MonoBehaviour
 			{
 				text += "0";
 			}
-			else if ((num % 2 == 0 || num == 21 && rolls[i - 2] == 10 && rolls[i - 1] != 10) && rolls[i - 1] + rolls[i] == 10)
+			else if (num % 2 == 0 && rolls[i - 1] + rolls[i] == 10)
 			{
 				text += "/";
 			}
@@ -381,7 +381,7 @@ public class Scoreboard : MonoBehaviour
 			{
 				text += "X";
 			}
-			else if (num == 21 && rolls[i] == 10 && rolls[i - 1] == 0)
+			else if (num == 21 && rolls[i - 2] == 10 && rolls[i - 1] != 10 && rolls[i - 1] + rolls[i] == 10)
 			{
 				text += "/";
 			}

@@ -227,7 +227,7 @@ public class WinLose : MonoBehaviour
             {
                 formattedRolls += "0";
             }
-            else if ((n % 2 == 0 || n == 21 && rolls[i-2] == 10 && rolls[i-1] != 10) && rolls[i-1] + rolls[i] == 10)
+            else if (n % 2 == 0 && rolls[i-1] + rolls[i] == 10)
             {
                 formattedRolls += "/";
             }
@@ -235,7 +235,7 @@ public class WinLose : MonoBehaviour
             {
                 formattedRolls += "X";
             }
-            else if (n == 21 && rolls[i] == 10 && rolls[i-1] == 0)
+            else if (n == 21 && rolls[i-2] == 10 && rolls[i-1] != 10 && rolls[i-1] + rolls[i] == 10)
             {
                 formattedRolls += "/";
             }
