@@ -243,7 +243,7 @@ public class AssemblyManager : MonoBehaviour
         pinAssemblyCount = 2;
         // Only modes 1 and 2 switch players. In any other mode the same player keeps the turn
         // after the deck is cleared.
-        if (PlayersManager.CURRENT_GAME_MODE == 1 || PlayersManager.CURRENT_GAME_MODE == 2)
+        if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
         {
             EventManager.TriggerSwitchPlayer(activePlayer);
         }
@@ -503,9 +503,9 @@ public class AssemblyManager : MonoBehaviour
 
     public void PinAssembly()
     {
-        // Audio index 1 is shared by the assembly and pickup animations, index 0 by sweep up and
-        // back, and index 2 by the clear.
-        aManager.Play(1);
+        // The pin assembly sound is shared by the assembly and pickup animations, and the sweep
+        // sound by sweep up and back.
+        aManager.Play(AudioManager.SOUND_PIN_ASSEMBLY);
         if (assemblyAnimator != null)
             assemblyAnimator.Play("pinAssembly");
         pinAssemblyCount++;
@@ -516,7 +516,7 @@ public class AssemblyManager : MonoBehaviour
         // the clear sweep again instead of the pickup animation.
         if (pinAssemblyCount != 2)
         {
-            aManager.Play(1);
+            aManager.Play(AudioManager.SOUND_PIN_ASSEMBLY);
             if (assemblyAnimator != null)
                 assemblyAnimator.Play("pinPickup");
         }
@@ -532,14 +532,14 @@ public class AssemblyManager : MonoBehaviour
 
     public void SweepUp()
     {
-        aManager.Play(0);
+        aManager.Play(AudioManager.SOUND_SWEEP);
         if (sweepAnimator != null)
             sweepAnimator.Play("up");
     }
 
     public void SweepClear()
     {
-        aManager.Play(2);
+        aManager.Play(AudioManager.SOUND_CLEAR);
         // After a clear no rack stands on the deck until LeavePins sets this again.
         pinSet = false;
         if (sweepAnimator != null)
@@ -548,7 +548,7 @@ public class AssemblyManager : MonoBehaviour
 
     public void SweepBack()
     {
-        aManager.Play(0);
+        aManager.Play(AudioManager.SOUND_SWEEP);
         if (sweepAnimator != null)
             sweepAnimator.Play("back");
     }

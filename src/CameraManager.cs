@@ -175,7 +175,7 @@ public class CameraManager : MonoBehaviour
                     // the active player is 1.
                     if (rollEnded && AssemblyManager.pinAssemblyCount == 2 && PinScaner.isSpecialEventDetected)
                     {
-                        if (PlayersManager.CURRENT_GAME_MODE == 0 || PlayersManager.CURRENT_GAME_MODE == 1)
+                        if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_ONE_PLAYER || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS)
                         {
                             StartCoroutine("TakeScreenshot");
 
@@ -186,7 +186,7 @@ public class CameraManager : MonoBehaviour
                             rollEnded = false;
                         }
 
-                        if (PlayersManager.CURRENT_GAME_MODE == 2 && PlayersManager.ACTIVE_PLAYER == 1)
+                        if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU && PlayersManager.ACTIVE_PLAYER == 1)
                         {
                             StartCoroutine("TakeScreenshot");
 

@@ -371,7 +371,7 @@ public class DragBall : MonoBehaviour
 			EventManager.TriggerStartRoll();
 			
 			// Tilt is enabled only for camera types 1 and 4, and only if tiltOn is set.
-			if (CameraManager.activeCameraType == 1 || CameraManager.activeCameraType == 4)
+			if (CameraManager.activeCameraType == CameraManager.FOLLOW_CAMERA || CameraManager.activeCameraType == CameraManager.BALL_CAMERA)
 			{
 				canTilt = tiltOn;
 			}

@@ -26,7 +26,7 @@ public class PlayerOne : MonoBehaviour
 
 	private int previous;
 
-	private int activeCamera = 1;
+	private int activeCamera = CameraManager.FOLLOW_CAMERA;
 
 	public static string playerName = string.Empty;
 
@@ -46,7 +46,7 @@ public class PlayerOne : MonoBehaviour
 		playerName = name;
 		PLAYER_ONE_FINISHED = false;
 		rolls = new List<int>();
-		activeCamera = 1;
+		activeCamera = CameraManager.FOLLOW_CAMERA;
 		playerOneStrikes = 0;
 		playerOneScore = "0";
 		currentBall = EquipmentManager.activeBall;
@@ -64,7 +64,7 @@ public class PlayerOne : MonoBehaviour
 	{
 		// In game mode 0 there is no second player, so once this player is finished the player is
 		// disabled at the next ball-ready.
-		if (PlayersManager.CURRENT_GAME_MODE == 0 && PLAYER_ONE_FINISHED)
+		if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_ONE_PLAYER && PLAYER_ONE_FINISHED)
 		{
 			gManager.EnablePlayer(false);
 		}
@@ -244,7 +244,7 @@ public class PlayerOne : MonoBehaviour
 			playerOneScore = list[list.Count - 1].ToString();
 			// In modes 1 and 2, the turn passes to player 2 until both are finished, and only then
 			// does the game end.
-			if (PlayersManager.CURRENT_GAME_MODE == 1 || PlayersManager.CURRENT_GAME_MODE == 2)
+			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
 			{
 				if (!PlayerTwo.PLAYER_TWO_FINISHED)
 				{

@@ -41,7 +41,7 @@ public class PlayerTwo : MonoBehaviour
 
 	private Texture2D ballText;
 
-	private int activeCamera = 1;
+	private int activeCamera = CameraManager.FOLLOW_CAMERA;
 
 	public static string playerName = string.Empty;
 
@@ -59,7 +59,7 @@ public class PlayerTwo : MonoBehaviour
 		this.isCPU = isCPU;
 		PLAYER_TWO_FINISHED = false;
 		rolls = new List<int>();
-		activeCamera = 1;
+		activeCamera = CameraManager.FOLLOW_CAMERA;
 		playerTwoStrikes = 0;
 		playerTwoScore = "0";
 		force = 0;
@@ -255,7 +255,7 @@ public class PlayerTwo : MonoBehaviour
 					playerTwoStrikes = 0;
 				}
 				// No newspaper shot in game mode 2 for player 2.
-				if (playerTwoStrikes > 2 && PlayersManager.CURRENT_GAME_MODE != 2)
+				if (playerTwoStrikes > 2 && PlayersManager.CURRENT_GAME_MODE != PlayersManager.GAME_TYPE_VS_CPU)
 				{
 					CameraManager.takeNewsShot = true;
 					NewsEffect.newsOn = true;
@@ -354,7 +354,7 @@ public class PlayerTwo : MonoBehaviour
 			List<int> list = ScoreCumulative(rolls);
 			playerTwoScore = list[list.Count - 1].ToString();
 			// Mirror of PlayerOne: hand the turn back until both players are finished.
-			if (PlayersManager.CURRENT_GAME_MODE == 1 || PlayersManager.CURRENT_GAME_MODE == 2)
+			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
 			{
 				if (!PlayerOne.PLAYER_ONE_FINISHED)
 				{

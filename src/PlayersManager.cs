@@ -149,7 +149,7 @@ public class PlayersManager : MonoBehaviour
 
     void EventManager_OnBallReady()
     {
-        if(CURRENT_GAME_MODE == 1 || CURRENT_GAME_MODE == 2)
+        if(CURRENT_GAME_MODE == GAME_TYPE_TWO_PLAYERS || CURRENT_GAME_MODE == GAME_TYPE_VS_CPU)
         {
             SwitchPlayersScoreBoard(ACTIVE_PLAYER);
         }
@@ -170,7 +170,7 @@ public class PlayersManager : MonoBehaviour
         {
             if(PinScaner.isSpecialEventDetected == true)
             {
-                if(CURRENT_GAME_MODE == 0 || CURRENT_GAME_MODE == 1)
+                if(CURRENT_GAME_MODE == GAME_TYPE_ONE_PLAYER || CURRENT_GAME_MODE == GAME_TYPE_TWO_PLAYERS)
                 {
                     if(ACTIVE_PLAYER == 1 && PlayerOne.PLAYER_ONE_FINISHED == false || ACTIVE_PLAYER == 2 && PlayerTwo.PLAYER_TWO_FINISHED == false)
                     {
@@ -179,7 +179,7 @@ public class PlayersManager : MonoBehaviour
                     }
                 }
 
-                if(CURRENT_GAME_MODE == 2)
+                if(CURRENT_GAME_MODE == GAME_TYPE_VS_CPU)
                 {
                     if(ACTIVE_PLAYER == 1 && PlayerOne.PLAYER_ONE_FINISHED == false)
                     {

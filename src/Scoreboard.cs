@@ -90,7 +90,7 @@ public class Scoreboard : MonoBehaviour
 		playerOneName.color = Color.white;
 		playerTwoName.color = Color.white;
 		// The active-player marker is used only in game modes 1 and 2.
-		if (PlayersManager.CURRENT_GAME_MODE == 2 || PlayersManager.CURRENT_GAME_MODE == 1)
+		if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS)
 		{
 			if (PlayersManager.ACTIVE_PLAYER == 1)
 			{
@@ -176,7 +176,7 @@ public class Scoreboard : MonoBehaviour
 		case 1:
 			playerOneButton.image.sprite = orangeButton;
 			playerTwoButton.image.sprite = grayButton;
-			if (PlayersManager.CURRENT_GAME_MODE == 2 || PlayersManager.CURRENT_GAME_MODE == 1)
+			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS)
 			{
 				activePlayerOne.gameObject.SetActive(true);
 				activePlayerTwo.gameObject.SetActive(false);
@@ -186,7 +186,7 @@ public class Scoreboard : MonoBehaviour
 		case 2:
 			playerOneButton.image.sprite = grayButton;
 			playerTwoButton.image.sprite = orangeButton;
-			if (PlayersManager.CURRENT_GAME_MODE == 2 || PlayersManager.CURRENT_GAME_MODE == 1)
+			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS)
 			{
 				activePlayerOne.gameObject.SetActive(false);
 				activePlayerTwo.gameObject.SetActive(true);
@@ -405,24 +405,24 @@ public class Scoreboard : MonoBehaviour
 	{
 		switch (gameType)
 		{
-		case 0:
+		case PlayersManager.GAME_TYPE_ONE_PLAYER:
 			playerOneName.text = gManager.GetUIManager().GetPlayerOneName();
 			playerOneButton.gameObject.SetActive(true);
 			playerTwoButton.gameObject.SetActive(false);
 			break;
-		case 1:
+		case PlayersManager.GAME_TYPE_TWO_PLAYERS:
 			playerOneName.text = gManager.GetUIManager().GetPlayerOneName();
 			playerOneButton.gameObject.SetActive(true);
 			playerTwoName.text = gManager.GetUIManager().GetPlayerTwoName();
 			playerTwoButton.gameObject.SetActive(true);
 			break;
-		case 2:
+		case PlayersManager.GAME_TYPE_VS_CPU:
 			playerOneName.text = gManager.GetUIManager().GetPlayerOneName();
 			playerOneButton.gameObject.SetActive(true);
 			playerTwoName.text = gManager.GetUIManager().GetPlayerTwoName();
 			playerTwoButton.gameObject.SetActive(true);
 			break;
-		case 3:
+		case PlayersManager.GAME_TYPE_TOURNAMENT:
 			playerOneName.text = gManager.GetUIManager().GetPlayerOneName();
 			playerOneButton.gameObject.SetActive(true);
 			playerTwoName.text = gManager.GetUIManager().GetPlayerTwoName();

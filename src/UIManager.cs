@@ -536,7 +536,7 @@ public class UIManager : MonoBehaviour
 	{
 		GetStoredNames();
 
-		gameModeSelected = 0;
+		gameModeSelected = PlayersManager.GAME_TYPE_ONE_PLAYER;
 
 		// The default label is not copied into the field, so the input keeps its own placeholder
 		// or previous text.
@@ -559,7 +559,7 @@ public class UIManager : MonoBehaviour
 	{
 		GetStoredNames();
 
-		gameModeSelected = 1;
+		gameModeSelected = PlayersManager.GAME_TYPE_TWO_PLAYERS;
 
 		if (!defaultPlayerOneName.Equals("Player One"))
 			playerOneName.text = defaultPlayerOneName;
@@ -593,7 +593,7 @@ public class UIManager : MonoBehaviour
 	{
 		GetStoredNames ();
 
-		gameModeSelected = 2;
+		gameModeSelected = PlayersManager.GAME_TYPE_VS_CPU;
 
 		if (!defaultPlayerOneName.Equals("Player One"))
 		playerOneName.text = defaultPlayerOneName;
@@ -622,7 +622,7 @@ public class UIManager : MonoBehaviour
 	{
 		GetStoredNames();
 
-		gameModeSelected = 3;
+		gameModeSelected = PlayersManager.GAME_TYPE_TOURNAMENT;
 
 		// Read-only but left interactable, unlike VsCPU which also disables interaction and the
 		// tint.
@@ -794,8 +794,8 @@ public class UIManager : MonoBehaviour
         // Cycles camera types 1 to 5; after 5 comes 1, so 0 is never chosen here.
         CameraManager.activeCameraType++;
 
-        if (CameraManager.activeCameraType == 6)
-            CameraManager.activeCameraType = 1;
+        if (CameraManager.activeCameraType == CameraManager.TOP_PIN_CAMERA)
+            CameraManager.activeCameraType = CameraManager.FOLLOW_CAMERA;
 
         buttonCameraText.text = CameraManager.activeCameraType.ToString();
 

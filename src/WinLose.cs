@@ -48,7 +48,7 @@ public class WinLose : MonoBehaviour
 
         // Mode 0 is single player and mode 2 is against the CPU, and any other mode is treated as
         // two players.
-        if (PlayersManager.CURRENT_GAME_MODE == 0) //single player
+        if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_ONE_PLAYER) //single player
         {
             playerOneName.text = PlayerOne.playerName;
             FillRollsOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneRolls());
@@ -65,7 +65,7 @@ public class WinLose : MonoBehaviour
                 LocalStats.WIN += 1;
 
                 playerOneName.text = PlayerOne.playerName;
-                if (PlayersManager.CURRENT_GAME_MODE == 2)
+                if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
                 {
                     playerTwoName.text = "CPU";
                 }
@@ -89,7 +89,7 @@ public class WinLose : MonoBehaviour
                 LocalStats.LOSE += 1;
 
                 playerTwoName.text = PlayerOne.playerName;
-                if (PlayersManager.CURRENT_GAME_MODE == 2)
+                if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
                 {
                     playerOneName.text = "CPU";
                 }
@@ -117,7 +117,7 @@ public class WinLose : MonoBehaviour
 
                 playerOneName.text = PlayerOne.playerName;
 
-                if (PlayersManager.CURRENT_GAME_MODE == 2)
+                if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
                 {
                     playerTwoName.text = "CPU";
                 }
