@@ -207,7 +207,7 @@ public class CameraManager : MonoBehaviour
             // return.
             if (mainCamera.transform.position == camStartPos)
             {
-                targetToFollow.transform.gameObject.GetComponent<Renderer>().enabled = true;
+                targetToFollow.GetComponent<Renderer>().enabled = true;
                 cameraBackspeed = 0.1f;
                 EventManager.TriggerBallReady();
                 returnCamera = false;
@@ -221,8 +221,7 @@ public class CameraManager : MonoBehaviour
         // frame.
         if (camFollow)
         {
-            Vector3 lastCheckPos = new Vector3(mainCamera.transform.position.x, mainCamera.transform.position.y, targetToFollow.transform.position.z - offset.z);
-            mainCamera.transform.position = lastCheckPos;
+            mainCamera.transform.position = new Vector3(mainCamera.transform.position.x, mainCamera.transform.position.y, targetToFollow.transform.position.z - offset.z);
         }
     }
 

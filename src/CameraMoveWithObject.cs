@@ -32,7 +32,7 @@ public class CameraMoveWithObject : MonoBehaviour
 		{
 			float z = objectToMoveWith.transform.position.z - 1f;
 			float y = objectToMoveWith.transform.position.y + 0.115f;
-			base.transform.position = new Vector3(objectToMoveWith.transform.position.x, y, z);
+			transform.position = new Vector3(objectToMoveWith.transform.position.x, y, z);
 		}
 	}
 }

@@ -156,13 +156,13 @@ public class DragBall : MonoBehaviour
 		projectile.transform.localRotation = ballStartRotation;
 		// Layer 2 (Ignore Raycast) is set on flick; going back to layer 0 makes the ball hittable
 		// by touch rays again.
-		projectile.transform.gameObject.layer = 0;
+		projectile.gameObject.layer = 0;
 		ready = false;
 		ballSelected = false;
 		isMoved = false;
 		ballLocked = false;
 		canTilt = false;
-		projectile.transform.gameObject.GetComponent<Renderer>().enabled = true;
+		projectile.GetComponent<Renderer>().enabled = true;
 
         paused = false;
 	}
@@ -226,7 +226,7 @@ public class DragBall : MonoBehaviour
 									startTime = Time.time;
 									// Ignore Raycast layer, so the release raycast passes through
 									// the ball to the lane.
-									projectile.transform.gameObject.layer = 2;
+									projectile.gameObject.layer = 2;
 									isMoved = true;
 								}
 								else
@@ -238,14 +238,14 @@ public class DragBall : MonoBehaviour
 									{										
 										if (touch.deltaPosition.x < 0)//move left
 										{
-											Vector3 position = Camera.main.WorldToScreenPoint(new Vector3(projectile.transform.position.x, projectile.transform.position.y, projectile.transform.position.z));
+											Vector3 position = Camera.main.WorldToScreenPoint(projectile.transform.position);
 											position.x = touch.position.x;
 											projectile.transform.position = Camera.main.ScreenToWorldPoint(position);
 											projectile.transform.Rotate(0, 0, -touch.deltaPosition.x * 150f * Time.deltaTime);
 										}
 										else//move right
 										{
-											Vector3 position = Camera.main.WorldToScreenPoint(new Vector3(projectile.transform.position.x, projectile.transform.position.y, projectile.transform.position.z));
+											Vector3 position = Camera.main.WorldToScreenPoint(projectile.transform.position);
 											position.x = touch.position.x;
 											projectile.transform.position = Camera.main.ScreenToWorldPoint(position);
 											projectile.transform.Rotate(0, 0, -touch.deltaPosition.x * 150f * Time.deltaTime);
@@ -351,13 +351,13 @@ public class DragBall : MonoBehaviour
 	{
 		// Stays locked only for the duration of this method and is unlocked at the end.
 		ballLocked = true;
-		projectile.transform.gameObject.GetComponent<Renderer>().enabled = false;
+		projectile.GetComponent<Renderer>().enabled = false;
 		projectile.velocity = Vector3.zero;
 		projectile.angularVelocity = Vector3.zero;
 		projectile.transform.localRotation = ballStartRotation;
 		projectile.isKinematic = true;
 		projectile.transform.position = ballStartPos;
-		projectile.transform.gameObject.layer = 0;
+		projectile.gameObject.layer = 0;
 		ready = false;
 		ballSelected = false;
 		isMoved = false;

@@ -14,7 +14,7 @@ public class Laser : MonoBehaviour
 	private void Start()
 	{
 		lr = GetComponent<LineRenderer>();
-		lr.SetPosition(0, base.transform.position);
+		lr.SetPosition(0, transform.position);
 		lr.SetPosition(1, receiver.transform.position);
 	}
 }

@@ -29,23 +29,15 @@ public class ShareAndRate : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
-		intentObject.Call<AndroidJavaObject>("setAction", new object[1] { intentClass.GetStatic<string>("ACTION_SEND") });
-		intentObject.Call<AndroidJavaObject>("setType", new object[1] { "text/plain" });
-		intentObject.Call<AndroidJavaObject>("putExtra", new object[2]
-		{
-			intentClass.GetStatic<string>("EXTRA_SUBJECT"),
-			subject
-		});
-		intentObject.Call<AndroidJavaObject>("putExtra", new object[2]
-		{
-			intentClass.GetStatic<string>("EXTRA_TEXT"),
-			body
-		});
+		intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+		intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
+		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 		// Wraps the intent in a chooser titled "Share Via", so the user picks the app to share
 		// with.
-		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", new object[2] { intentObject, "Share Via" });
+		AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share Via");
 		currentActivity.Call("startActivity", jChooser);
 		if (gManager.GetFirebase() != null)
 		{

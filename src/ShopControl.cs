@@ -12,8 +12,7 @@ public class ShopControl : MonoBehaviour
     private void OnEnable()
     {
         // A missing "Premium" key reads as 0, which keeps the button visible.
-        int premiumCurrent = PlayerPrefs.GetInt("Premium");
-        if (premiumCurrent == 1)
+        if (PlayerPrefs.GetInt("Premium") == 1)
         {
             premiumButton.gameObject.SetActive(false);
         }

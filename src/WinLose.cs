@@ -51,8 +51,8 @@ public class WinLose : MonoBehaviour
         if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_ONE_PLAYER) //single player
         {
             playerOneName.text = PlayerOne.playerName;
-            FillRollsOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneRolls());
-            FillFramesOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneFrames());
+            FillRollsOne(playerOne.GetPlayerOneRolls());
+            FillFramesOne(playerOne.GetPlayerOneFrames());
         }
         else  // 2 players  or  vs CPU
         {
@@ -73,11 +73,11 @@ public class WinLose : MonoBehaviour
                 {
                     playerTwoName.text = PlayerTwo.playerName;
                 }
-                FillRollsOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneRolls());
-                FillFramesOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneFrames());
+                FillRollsOne(playerOne.GetPlayerOneRolls());
+                FillFramesOne(playerOne.GetPlayerOneFrames());
 
-                FillRollsTwo(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoRolls());
-                FillFramesTwo(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoFrames());
+                FillRollsTwo(playerTwo.GetPlayerTwoRolls());
+                FillFramesTwo(playerTwo.GetPlayerTwoFrames());
 
                 youWin.gameObject.SetActive(true);
                 youLose.gameObject.SetActive(true);
@@ -98,11 +98,11 @@ public class WinLose : MonoBehaviour
                     playerOneName.text = PlayerTwo.playerName;
                 }
 
-                FillRollsOne(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoRolls());
-                FillFramesOne(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoFrames());
+                FillRollsOne(playerTwo.GetPlayerTwoRolls());
+                FillFramesOne(playerTwo.GetPlayerTwoFrames());
 
-                FillRollsTwo(playerOne.GetComponent<PlayerOne>().GetPlayerOneRolls());
-                FillFramesTwo(playerOne.GetComponent<PlayerOne>().GetPlayerOneFrames());
+                FillRollsTwo(playerOne.GetPlayerOneRolls());
+                FillFramesTwo(playerOne.GetPlayerOneFrames());
 
                 youWin.gameObject.SetActive(true);
                 youLose.gameObject.SetActive(true);
@@ -126,11 +126,11 @@ public class WinLose : MonoBehaviour
                     playerTwoName.text = PlayerTwo.playerName;
                 }
 
-                FillRollsOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneRolls());
-                FillFramesOne(playerOne.GetComponent<PlayerOne>().GetPlayerOneFrames());
+                FillRollsOne(playerOne.GetPlayerOneRolls());
+                FillFramesOne(playerOne.GetPlayerOneFrames());
 
-                FillRollsTwo(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoRolls());
-                FillFramesTwo(playerTwo.GetComponent<PlayerTwo>().GetPlayerTwoFrames());
+                FillRollsTwo(playerTwo.GetPlayerTwoRolls());
+                FillFramesTwo(playerTwo.GetPlayerTwoFrames());
             }
         }
         
