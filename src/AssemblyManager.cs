@@ -485,19 +485,19 @@ public class AssemblyManager : MonoBehaviour
     /// </summary>
     public void PickUpStandingPins()
     {
-        bool temp = false;
-        foreach (GameObject a in upPins)
+        bool anyPinStanding = false;
+        foreach (GameObject pin in upPins)
         {
-            if (a != null)
+            if (pin != null)
             {
-                temp = true;
-                a.GetComponent<Rigidbody>().isKinematic = true;
-                a.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-                a.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                a.transform.rotation = startRotation;
+                anyPinStanding = true;
+                pin.GetComponent<Rigidbody>().isKinematic = true;
+                pin.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+                pin.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                pin.transform.rotation = startRotation;
             }
         }
-        if (temp)
+        if (anyPinStanding)
             pins.transform.SetParent(transform.GetChild(0));
     }
 

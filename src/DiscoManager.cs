@@ -199,13 +199,13 @@ public class DiscoManager : MonoBehaviour
 
     #region test section
     [ContextMenu("JORDAN DiscoOn MANAGER")]
-    void Debug00()
+    void DebugDiscoOn()
     {
         DiscoOn();
     }
 
     [ContextMenu("JORDAN DiscoOff MANAGER")]
-    void Debug01()
+    void DebugDiscoOff()
     {
         DiscoOff();
     }

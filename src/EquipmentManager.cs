@@ -641,27 +641,27 @@ public class EquipmentManager : MonoBehaviour
     /// </summary>
     public void OnClicked(Button button)
     {
-        int typ = 0;
+        int itemType = 0;
         string buttonName = button.name;
         Debug.Log(buttonName);
         if (buttonName.Equals("ImageBall"))
         {
-            typ = 1;
+            itemType = 1;
         }
         else if (buttonName.Equals("ImagePin"))
         {
-            typ = 2;
+            itemType = 2;
         }
         else if (buttonName.Equals("ImageLane"))
         {
-            typ = 3;
+            itemType = 3;
         }
         else if (buttonName.Equals("ImageClub"))
         {
-            typ = 4;
+            itemType = 4;
         }
 
-        switch (typ)
+        switch (itemType)
         {
             case 1:
                 BuyBall(ballPos);
@@ -686,18 +686,18 @@ public class EquipmentManager : MonoBehaviour
      * Texture Settings
      */
 
-    public void SetBallTexture(int num)
+    public void SetBallTexture(int index)
     {
         // Texture folders are one-based, so item index 0 loads "BallTextures/1".
-        Texture2D tex_org = Resources.Load("BallTextures/" + (num + 1)) as Texture2D;
-        currentBallMaterial.SetTexture(Shader.PropertyToID("_MainTex"), tex_org);
+        Texture2D texture = Resources.Load("BallTextures/" + (index + 1)) as Texture2D;
+        currentBallMaterial.SetTexture(Shader.PropertyToID("_MainTex"), texture);
         Resources.UnloadUnusedAssets();
     }
 
-    public void SetPinTexture(int num)
+    public void SetPinTexture(int index)
     {
-        Texture2D tex_org = Resources.Load("PinTextures/" + (num + 1)) as Texture2D;
-        currentPinMaterial.SetTexture(Shader.PropertyToID("_MainTex"), tex_org);
+        Texture2D texture = Resources.Load("PinTextures/" + (index + 1)) as Texture2D;
+        currentPinMaterial.SetTexture(Shader.PropertyToID("_MainTex"), texture);
         Resources.UnloadUnusedAssets();
     }
 
@@ -706,14 +706,14 @@ public class EquipmentManager : MonoBehaviour
     /// and 512, then the same strips into the wall atlas starting at x 1024. Both targets must be
     /// readable and at least 768 pixels tall, and the atlas at least 1536 wide.
     /// </summary>
-    public void SetLaneTexture(int num)
+    public void SetLaneTexture(int index)
     {
         textureOrg = Resources.Load("reflectiveFloor") as Texture2D;
-        Texture2D texture1 = Resources.Load("LaneTextures/" + (num + 1) + "/1") as Texture2D;
+        Texture2D texture1 = Resources.Load("LaneTextures/" + (index + 1) + "/1") as Texture2D;
         textureOrg.SetPixels(0, 0, 512, 256, texture1.GetPixels(0, 0, 512, 256));
-        texture1 = Resources.Load("LaneTextures/" + (num + 1) + "/2") as Texture2D;
+        texture1 = Resources.Load("LaneTextures/" + (index + 1) + "/2") as Texture2D;
         textureOrg.SetPixels(0, 256, 512, 256, texture1.GetPixels(0, 0, 512, 256));
-        texture1 = Resources.Load("LaneTextures/" + (num + 1) + "/3") as Texture2D;
+        texture1 = Resources.Load("LaneTextures/" + (index + 1) + "/3") as Texture2D;
         textureOrg.SetPixels(0, 512, 512, 256, texture1.GetPixels(0, 0, 512, 256));
         // Apply uploads the SetPixels changes to the GPU; without it the edits are not shown.
         textureOrg.Apply();
@@ -722,11 +722,11 @@ public class EquipmentManager : MonoBehaviour
         textureOrg = null;
 
         textureOrg = Resources.Load("wallAtlas") as Texture2D;
-        Texture2D texture2 = Resources.Load("LaneTextures/" + (num + 1) + "/1") as Texture2D;
+        Texture2D texture2 = Resources.Load("LaneTextures/" + (index + 1) + "/1") as Texture2D;
         textureOrg.SetPixels(1024, 0, 512, 256, texture2.GetPixels(0, 0, 512, 256));
-        texture2 = Resources.Load("LaneTextures/" + (num + 1) + "/2") as Texture2D;
+        texture2 = Resources.Load("LaneTextures/" + (index + 1) + "/2") as Texture2D;
         textureOrg.SetPixels(1024, 256, 512, 256, texture2.GetPixels(0, 0, 512, 256));
-        texture2 = Resources.Load("LaneTextures/" + (num + 1) + "/3") as Texture2D;
+        texture2 = Resources.Load("LaneTextures/" + (index + 1) + "/3") as Texture2D;
         textureOrg.SetPixels(1024, 512, 512, 256, texture2.GetPixels(0, 0, 512, 256));
         textureOrg.Apply();
         texture2 = null;
@@ -738,10 +738,10 @@ public class EquipmentManager : MonoBehaviour
     /// Overwrites the 1024x512 region at the atlas origin with the club texture; the lane strips
     /// sit to its right from x 1024, so the two regions do not overlap.
     /// </summary>
-    public void SetClubTexture(int num)
+    public void SetClubTexture(int index)
     {
         textureOrg = Resources.Load("wallAtlas") as Texture2D;
-        Texture2D texture1 = Resources.Load("ClubTextures/" + (num + 1)) as Texture2D;
+        Texture2D texture1 = Resources.Load("ClubTextures/" + (index + 1)) as Texture2D;
         textureOrg.SetPixels(0, 0, 1024, 512, texture1.GetPixels(0, 0, 1024, 512));
         textureOrg.Apply();
         textureOrg = null;

@@ -8,133 +8,133 @@ public class FlagsValues : MonoBehaviour
 	/// </summary>
 	public static string SelectedLanguageToCountryCode(int selected)
 	{
-		string text = "uk";
+		string countryCode = "uk";
 		switch (selected)
 		{
 		case 0:
-			text = "us";
+			countryCode = "us";
 			break;
 		case 1:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		case 2:
-			text = "bd";
+			countryCode = "bd";
 			break;
 		case 3:
-			text = "br";
+			countryCode = "br";
 			break;
 		case 4:
-			text = "cn";
+			countryCode = "cn";
 			break;
 		case 5:
-			text = "cz";
+			countryCode = "cz";
 			break;
 		case 6:
-			text = "de";
+			countryCode = "de";
 			break;
 		case 7:
-			text = "dk";
+			countryCode = "dk";
 			break;
 		case 8:
-			text = "es";
+			countryCode = "es";
 			break;
 		case 9:
-			text = "fi";
+			countryCode = "fi";
 			break;
 		case 10:
-			text = "fr";
+			countryCode = "fr";
 			break;
 		case 11:
-			text = "gr";
+			countryCode = "gr";
 			break;
 		case 12:
-			text = "hi";
+			countryCode = "hi";
 			break;
 		case 13:
-			text = "hk";
+			countryCode = "hk";
 			break;
 		case 14:
-			text = "id";
+			countryCode = "id";
 			break;
 		case 15:
-			text = "il";
+			countryCode = "il";
 			break;
 		case 16:
-			text = "it";
+			countryCode = "it";
 			break;
 		case 17:
-			text = "jp";
+			countryCode = "jp";
 			break;
 		case 18:
-			text = "jw";
+			countryCode = "jw";
 			break;
 		case 19:
-			text = "kr";
+			countryCode = "kr";
 			break;
 		case 20:
-			text = "mx";
+			countryCode = "mx";
 			break;
 		case 21:
-			text = "my";
+			countryCode = "my";
 			break;
 		case 22:
-			text = "nl";
+			countryCode = "nl";
 			break;
 		case 23:
-			text = "no";
+			countryCode = "no";
 			break;
 		case 24:
-			text = "ph";
+			countryCode = "ph";
 			break;
 		case 25:
-			text = "pl";
+			countryCode = "pl";
 			break;
 		case 26:
-			text = "pt";
+			countryCode = "pt";
 			break;
 		case 27:
-			text = "rs";
+			countryCode = "rs";
 			break;
 		case 28:
-			text = "ru";
+			countryCode = "ru";
 			break;
 		case 29:
-			text = "sa";
+			countryCode = "sa";
 			break;
 		case 30:
-			text = "se";
+			countryCode = "se";
 			break;
 		case 31:
-			text = "th";
+			countryCode = "th";
 			break;
 		case 32:
-			text = "tr";
+			countryCode = "tr";
 			break;
 		case 33:
-			text = "ua";
+			countryCode = "ua";
 			break;
 		case 34:
-			text = "ur";
+			countryCode = "ur";
 			break;
 		case 35:
-			text = "vn";
+			countryCode = "vn";
 			break;
 		case 36:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		case 37:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		case 38:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		case 39:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		default:
-			text = "uk";
+			countryCode = "uk";
 			break;
 		}
-		return text;
+		return countryCode;
 	}
 }

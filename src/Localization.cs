@@ -12,7 +12,7 @@ public class Localization : MonoBehaviour
 
 	public Material flag;
 
-	private Texture2D flagText;
+	private Texture2D flagTexture;
 
 	public Font bangla;
 
@@ -71,16 +71,14 @@ public class Localization : MonoBehaviour
 
 	public void OnClicked(Button button)
 	{
-		string text = button.name;
 		// The characters from index 6 of the button name must be a one-based language number. For
 		// example, "12" there selects index 11.
-		text = text.Substring(6);
-		selectedLanguage = int.Parse(text);
+		selectedLanguage = int.Parse(button.name.Substring(6));
 		selectedLanguage--;
 		UpdateUI(selectedLanguage);
-		flagText = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(selectedLanguage));
+		flagTexture = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(selectedLanguage));
 		// The flag texture is changed only on a click, not in Awake.
-		flag.SetTexture(Shader.PropertyToID("_MainTex"), flagText);
+		flag.SetTexture(Shader.PropertyToID("_MainTex"), flagTexture);
 	}
 
 	public void UpdateUI(int selectedLang)
@@ -89,39 +87,37 @@ public class Localization : MonoBehaviour
 		try
 		{
 			languages = Resources.Load<TextAsset>("Localization/Language/languages");
-			char[] separator = new char[1] { '\r' };
 			// Rows are split on '\r', and language index n reads row n + 1, so row 0 never holds a
 			// language.
-			translation = languages.text.Split(separator);
-			char[] separator2 = new char[1] { ';' };
-			string[] array = translation[selectedLanguage + 1].Split(separator2);
+			translation = languages.text.Split('\r');
+			string[] fields = translation[selectedLanguage + 1].Split(';');
 			SetFont(selectedLanguage);
 			// Field 0 is skipped. Fields 1 to 15 fill the labels below, and field 4 is used for
 			// both equipment labels.
-			string text = array[1];
-			if (text.Contains("#"))
+			string title = fields[1];
+			if (title.Contains("#"))
 			{
 				// '#' in the title marks a line break.
-				text = text.Replace("#", "\r\n");
+				title = title.Replace("#", "\r\n");
 			}
-			gameTitleText.text = text;
-			gameTitleText1.text = text;
+			gameTitleText.text = title;
+			gameTitleText1.text = title;
 			gameTitleTextQuit.text = gameTitleText.text;
-			languageText.text = array[2];
-			shopText.text = array[3];
-			equipmentText.text = array[4];
-			equModeText.text = array[4];
-			infoText.text = array[5];
-			quitGameText.text = array[6];
-			modeText.text = array[7];
-			optionsText.text = array[8];
-			onePlayerText.text = array[9];
-			twoPlayersText.text = array[10];
-			tilt.text = array[11];
-			musicVolume.text = array[12];
-			sfxVolume.text = array[13];
-			autoScoreboard.text = array[14];
-			gameLeaveText.text = array[15];
+			languageText.text = fields[2];
+			shopText.text = fields[3];
+			equipmentText.text = fields[4];
+			equModeText.text = fields[4];
+			infoText.text = fields[5];
+			quitGameText.text = fields[6];
+			modeText.text = fields[7];
+			optionsText.text = fields[8];
+			onePlayerText.text = fields[9];
+			twoPlayersText.text = fields[10];
+			tilt.text = fields[11];
+			musicVolume.text = fields[12];
+			sfxVolume.text = fields[13];
+			autoScoreboard.text = fields[14];
+			gameLeaveText.text = fields[15];
 		}
 		catch
 		{
@@ -166,9 +162,9 @@ public class Localization : MonoBehaviour
 		{
 			return null;
 		}
-		char[] array = text.ToCharArray();
-		System.Array.Reverse(array);
-		return new string(array);
+		char[] characters = text.ToCharArray();
+		System.Array.Reverse(characters);
+		return new string(characters);
 	}
 
 	public void SetFont(int selectedLaguage)
@@ -266,25 +262,24 @@ public class Localization : MonoBehaviour
 	/// </summary>
 	private string ChangeHindiGlyph(string originalText)
 	{
-		string[] array = originalText.Split(' ');
-		for (int i = 0; i < array.Length; i++)
+		string[] words = originalText.Split(' ');
+		for (int i = 0; i < words.Length; i++)
 		{
-			if (!array[i].Contains("ि"))
+			if (!words[i].Contains("ि"))
 			{
 				continue;
 			}
-			char[] array2 = array[i].ToCharArray();
-			for (int j = 1; j < array2.Length; j++)
+			char[] letters = words[i].ToCharArray();
+			for (int j = 1; j < letters.Length; j++)
 			{
-				if (array2[j] == 'ि')
+				if (letters[j] == 'ि')
 				{
-					array2[j] = array2[j - 1];
-					array2[j - 1] = 'ि';
+					letters[j] = letters[j - 1];
+					letters[j - 1] = 'ि';
 				}
 			}
-			array[i] = new string(array2);
+			words[i] = new string(letters);
 		}
-		originalText = string.Join(" ", array);
-		return originalText;
+		return string.Join(" ", words);
 	}
 }

@@ -27,55 +27,55 @@ public class NaturalSortComparer<T> : IDisposable, IComparer<string>
 		{
 			return 0;
 		}
-		if (!table.TryGetValue(x, out var value))
+		if (!table.TryGetValue(x, out var xParts))
 		{
 			// Because the pattern has a capture group, the digit runs stay in the result. "a10"
 			// splits into "a", "10" and "".
-			value = Regex.Split(x.Replace(" ", string.Empty), "([0-9]+)");
-			table.Add(x, value);
+			xParts = Regex.Split(x.Replace(" ", string.Empty), "([0-9]+)");
+			table.Add(x, xParts);
 		}
-		if (!table.TryGetValue(y, out var value2))
+		if (!table.TryGetValue(y, out var yParts))
 		{
-			value2 = Regex.Split(y.Replace(" ", string.Empty), "([0-9]+)");
-			table.Add(y, value2);
+			yParts = Regex.Split(y.Replace(" ", string.Empty), "([0-9]+)");
+			table.Add(y, yParts);
 		}
-		for (int i = 0; i < value.Length && i < value2.Length; i++)
+		for (int i = 0; i < xParts.Length && i < yParts.Length; i++)
 		{
-			if (value[i] != value2[i])
+			if (xParts[i] != yParts[i])
 			{
-				int num = PartCompare(value[i], value2[i]);
-				return isAscending ? num : (-num);
+				int partOrder = PartCompare(xParts[i], yParts[i]);
+				return isAscending ? partOrder : (-partOrder);
 			}
 		}
-		int num2;
+		int lengthOrder;
 		// When all shared parts match, the string with more parts is placed after the other.
-		if (value2.Length > value.Length)
+		if (yParts.Length > xParts.Length)
 		{
-			num2 = -1;
+			lengthOrder = -1;
 		}
-		else if (value.Length > value2.Length)
+		else if (xParts.Length > yParts.Length)
 		{
-			num2 = 1;
+			lengthOrder = 1;
 		}
 		else
 		{
-			num2 = 0;
+			lengthOrder = 0;
 		}
-		return isAscending ? num2 : (-num2);
+		return isAscending ? lengthOrder : (-lengthOrder);
 	}
 
 	private static int PartCompare(string left, string right)
 	{
 		// Parts compare as numbers only when both parse as int, otherwise as plain strings.
-		if (!int.TryParse(left, out var result))
+		if (!int.TryParse(left, out var leftNumber))
 		{
 			return left.CompareTo(right);
 		}
-		if (!int.TryParse(right, out var result2))
+		if (!int.TryParse(right, out var rightNumber))
 		{
 			return left.CompareTo(right);
 		}
-		return result.CompareTo(result2);
+		return leftNumber.CompareTo(rightNumber);
 	}
 
 	public void Dispose()

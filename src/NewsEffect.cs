@@ -29,7 +29,7 @@ public class NewsEffect : MonoBehaviour
 
 	private int h;
 
-	private Texture2D markText;
+	private Texture2D markTexture;
 
 	private bool visible;
 
@@ -182,7 +182,7 @@ public class NewsEffect : MonoBehaviour
 		{
 		case 3:
 			specialEventText.text = "Turkey on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markTurkey");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markTurkey");
 			x = 257;
 			y = 682;
 			w = 56;
@@ -190,7 +190,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 4:
 			specialEventText.text = "Four bagger on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markFourBagger");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markFourBagger");
 			x = 321;
 			y = 682;
 			w = 86;
@@ -198,7 +198,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 5:
 			specialEventText.text = "Five bagger on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markFiveBagger");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markFiveBagger");
 			x = 413;
 			y = 682;
 			w = 83;
@@ -206,7 +206,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 6:
 			specialEventText.text = "Wild turkey on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markWildTurkey");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markWildTurkey");
 			x = 192;
 			y = 665;
 			w = 86;
@@ -214,7 +214,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 7:
 			specialEventText.text = "Seven bagger on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markSevenBagger");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markSevenBagger");
 			x = 287;
 			y = 665;
 			w = 94;
@@ -222,7 +222,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 8:
 			specialEventText.text = "Eight bagger on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markEightBagger");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markEightBagger");
 			x = 390;
 			y = 665;
 			w = 90;
@@ -230,7 +230,7 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 9:
 			specialEventText.text = "Golden turkey on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markGoldenTurkey");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markGoldenTurkey");
 			x = 209;
 			y = 648;
 			w = 103;
@@ -238,14 +238,14 @@ public class NewsEffect : MonoBehaviour
 			break;
 		case 10:
 			specialEventText.text = "Perfect game on screen!";
-			markText = Resources.Load<Texture2D>("SpecialMarks/markPerfectGame");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markPerfectGame");
 			x = 319;
 			y = 648;
 			w = 97;
 			h = 20;
 			break;
 		default:
-			markText = Resources.Load<Texture2D>("SpecialMarks/markClear");
+			markTexture = Resources.Load<Texture2D>("SpecialMarks/markClear");
 			x = 0;
 			y = 629;
 			w = 595;
@@ -254,7 +254,7 @@ public class NewsEffect : MonoBehaviour
 		}
 		// Each case copies a w by h block from the mark texture into the paper at (x, y). The mark
 		// texture must be readable and at least w by h. Default clears the whole 595 by 92 band.
-		newsTexture.SetPixels(x, y, w, h, markText.GetPixels(0, 0, w, h));
+		newsTexture.SetPixels(x, y, w, h, markTexture.GetPixels(0, 0, w, h));
 		newsTexture.Apply();
 		newsPaperMaterial.SetTexture(Shader.PropertyToID("_MainTex"), newsTexture);
 	}

@@ -12,11 +12,9 @@ public class OrbitEffect : MonoBehaviour
 
 	private void Update()
 	{
-		Vector3 vector = target.position - base.transform.position;
-		Quaternion b = Quaternion.LookRotation(vector);
-		Quaternion localRotation = base.transform.localRotation;
+		Quaternion targetRotation = Quaternion.LookRotation(target.position - transform.position);
 		// Turns gradually toward the target while moving forward at 0.5 units per second.
-		base.transform.localRotation = Quaternion.Slerp(localRotation, b, Time.deltaTime);
-		base.transform.Translate(0f, 0f, 0.5f * Time.deltaTime);
+		transform.localRotation = Quaternion.Slerp(transform.localRotation, targetRotation, Time.deltaTime);
+		transform.Translate(0f, 0f, 0.5f * Time.deltaTime);
 	}
 }

@@ -28,7 +28,7 @@ public class PanelMainUnloader : MonoBehaviour
     public void SetPinFlagTexture()
     {
         // Changing the shared material changes every renderer that uses it.
-        Texture2D t = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(Localization.selectedLanguage));
-        flagMaterial.SetTexture(Shader.PropertyToID("_MainTex"), t);
+        Texture2D flagTexture = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(Localization.selectedLanguage));
+        flagMaterial.SetTexture(Shader.PropertyToID("_MainTex"), flagTexture);
     }
 }

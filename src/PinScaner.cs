@@ -25,13 +25,13 @@ public class PinScaner : MonoBehaviour
 		}
 	}
 
-	private void OnTriggerEnter(Collider obj)
+	private void OnTriggerEnter(Collider other)
 	{
-		if (obj.tag.Contains("Pin"))
+		if (other.tag.Contains("Pin"))
 		{
 			// Assumes at most upPins.Length pins enter; a pin whose collider enters twice is
 			// counted twice.
-			AssemblyManager.upPins[pinsUpCount] = obj.gameObject;
+			AssemblyManager.upPins[pinsUpCount] = other.gameObject;
 			pinsUpCount++;
 		}
 	}
@@ -61,10 +61,10 @@ public class PinScaner : MonoBehaviour
         {
             if (AssemblyManager.upPins[i] != null)
             {
-                string myTitle = AssemblyManager.upPins[i].tag;
+                string pinTag = AssemblyManager.upPins[i].tag;
                 // Assumes pin tags have at least 4 characters; a shorter tag containing "Pin"
                 // throws here.
-                pinTagIndex += myTitle.Substring(3, 1);
+                pinTagIndex += pinTag.Substring(3, 1);
                 Debug.Log(pinTagIndex);
             }
         }

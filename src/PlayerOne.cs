@@ -16,7 +16,7 @@ public class PlayerOne : MonoBehaviour
 
 	public static bool PLAYER_ONE_FINISHED;
 
-	private Texture2D ballText;
+	private Texture2D ballTexture;
 
 	private GameManager gManager;
 
@@ -51,7 +51,7 @@ public class PlayerOne : MonoBehaviour
 		playerOneScore = "0";
 		currentBall = EquipmentManager.activeBall;
 		// Ball textures are named from 1, so ball index 0 loads "BallTextures/1".
-		ballText = Resources.Load<Texture2D>("BallTextures/" + (currentBall + 1));
+		ballTexture = Resources.Load<Texture2D>("BallTextures/" + (currentBall + 1));
 		SetBallTexture();
 	}
 
@@ -91,9 +91,9 @@ public class PlayerOne : MonoBehaviour
 		if (EquipmentManager.activeBall != currentBall)
 		{
 			currentBall = EquipmentManager.activeBall;
-			ballText = Resources.Load<Texture2D>("BallTextures/" + (currentBall + 1));
+			ballTexture = Resources.Load<Texture2D>("BallTextures/" + (currentBall + 1));
 		}
-		ballMaterial.SetTexture(Shader.PropertyToID("_MainTex"), ballText);
+		ballMaterial.SetTexture(Shader.PropertyToID("_MainTex"), ballTexture);
 	}
 
 	public List<int> GetPlayerOneRolls()
@@ -168,14 +168,14 @@ public class PlayerOne : MonoBehaviour
 	/// </summary>
 	private List<int> ScoreCumulative(List<int> rolls)
 	{
-		List<int> list = new List<int>();
-		int num = 0;
-		foreach (int item in ScoreFrames(rolls))
+		List<int> totals = new List<int>();
+		int total = 0;
+		foreach (int frameScore in ScoreFrames(rolls))
 		{
-			num += item;
-			list.Add(num);
+			total += frameScore;
+			totals.Add(total);
 		}
-		return list;
+		return totals;
 	}
 
 	/// <summary>
@@ -185,36 +185,36 @@ public class PlayerOne : MonoBehaviour
 	/// </summary>
 	private List<int> ScoreFrames(List<int> rolls)
 	{
-		List<int> list = new List<int>();
-		for (int num = 1; num < rolls.Count; num += 2)
+		List<int> frames = new List<int>();
+		for (int i = 1; i < rolls.Count; i += 2)
 		{
-			if (list.Count == 10)
+			if (frames.Count == 10)
 			{
 				break;
 			}
-			if (rolls[num - 1] + rolls[num] < 10)
+			if (rolls[i - 1] + rolls[i] < 10)
 			{
-				list.Add(rolls[num - 1] + rolls[num]);
+				frames.Add(rolls[i - 1] + rolls[i]);
 			}
 			// Stops when no roll follows the pair, so a strike or spare is not scored without its
 			// bonus.
-			if (rolls.Count - num <= 1)
+			if (rolls.Count - i <= 1)
 			{
 				break;
 			}
-			if (rolls[num - 1] == 10)
+			if (rolls[i - 1] == 10)
 			{
 				// Strike frame: 10 plus the next two rolls, e.g. X, 3, 4 gives 17.
-				num--;
-				list.Add(10 + rolls[num + 1] + rolls[num + 2]);
+				i--;
+				frames.Add(10 + rolls[i + 1] + rolls[i + 2]);
 			}
-			else if (rolls[num - 1] + rolls[num] == 10)
+			else if (rolls[i - 1] + rolls[i] == 10)
 			{
 				// Spare frame: 10 plus the next roll, e.g. 6, 4, 5 gives 15.
-				list.Add(10 + rolls[num + 1]);
+				frames.Add(10 + rolls[i + 1]);
 			}
 		}
-		return list;
+		return frames;
 	}
 
 	private void PerformAction(ActionManager.Action action)
@@ -239,9 +239,9 @@ public class PlayerOne : MonoBehaviour
 			PLAYER_ONE_FINISHED = true;
 			scoreboard.GetComponent<TextFlash>().StopTextFlash();
 			scoreboard.GetComponent<Scoreboard>().ResetNameColor();
-			List<int> list = ScoreCumulative(rolls);
+			List<int> totals = ScoreCumulative(rolls);
 			// Last cumulative total is the final score; this throws if no frame was scored.
-			playerOneScore = list[list.Count - 1].ToString();
+			playerOneScore = totals[totals.Count - 1].ToString();
 			// In modes 1 and 2, the turn passes to player 2 until both are finished, and only then
 			// does the game end.
 			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
@@ -266,65 +266,63 @@ public class PlayerOne : MonoBehaviour
 	/// Builds the score-card string. A strike mid-game adds "X-" so every frame takes two
 	/// characters, and position parity then marks the second ball of a frame.
 	/// </summary>
-	public string FormatRolls(List<int> rollss)
+	public string FormatRolls(List<int> rolls)
 	{
-		string text = string.Empty;
-		for (int i = 0; i < rollss.Count; i++)
+		string formattedRolls = string.Empty;
+		for (int i = 0; i < rolls.Count; i++)
 		{
 			// One-based position of the character about to be added.
-			int num = text.Length + 1;
-			if (rollss[i] == 0)
+			int position = formattedRolls.Length + 1;
+			if (rolls[i] == 0)
 			{
-				text += "0";
+				formattedRolls += "0";
 			}
-			else if (num % 2 == 0 && rollss[i - 1] + rollss[i] == 10)
+			else if (position % 2 == 0 && rolls[i - 1] + rolls[i] == 10)
 			{
-				text += "/";
+				formattedRolls += "/";
 			}
-			else if (num == 21 && rollss[i] == 10 && rollss[i - 1] != 0)
+			else if (position == 21 && rolls[i] == 10 && rolls[i - 1] != 0)
 			{
-				text += "X";
+				formattedRolls += "X";
 			}
-			else if (num == 21 && rollss[i] == 10 && rollss[i - 1] == 0)
+			else if (position == 21 && rolls[i] == 10 && rolls[i - 1] == 0)
 			{
-				text += "/";
+				formattedRolls += "/";
 			}
-			else if (num >= 19 && rollss[i] == 10)
+			else if (position >= 19 && rolls[i] == 10)
 			{
-				text += "X";
+				formattedRolls += "X";
 			}
-			else if (rollss[i] == 10)
+			else if (rolls[i] == 10)
 			{
-				text += "X-";
+				formattedRolls += "X-";
 			}
 			else
 			{
-				text += rollss[i];
+				formattedRolls += rolls[i];
 			}
 		}
-		return text;
+		return formattedRolls;
 	}
 
 	/// <summary>
 	/// True when the latest roll shows as "/" on the card. An empty list gives false through the
 	/// caught index error.
 	/// </summary>
-	public bool isSpare(List<int> rollss)
+	public bool isSpare(List<int> rolls)
 	{
-		bool result = false;
-		int num = 0;
+		bool spare = false;
 		try
 		{
-			string text = FormatRolls(rollss);
-			num = text.Length;
-			if (text[num - 1].ToString().Equals("/"))
+			string formattedRolls = FormatRolls(rolls);
+			if (formattedRolls[formattedRolls.Length - 1].ToString().Equals("/"))
 			{
-				result = true;
+				spare = true;
 			}
 		}
 		catch
 		{
 		}
-		return result;
+		return spare;
 	}
 }

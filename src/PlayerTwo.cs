@@ -39,7 +39,7 @@ public class PlayerTwo : MonoBehaviour
 
 	public static int playerTwoStrikes;
 
-	private Texture2D ballText;
+	private Texture2D ballTexture;
 
 	private int activeCamera = CameraManager.FOLLOW_CAMERA;
 
@@ -66,7 +66,7 @@ public class PlayerTwo : MonoBehaviour
 		cpuShoot = false;
 		// The CPU uses a random ball different from the player's equipped one.
 		differentBall = GetDifferentBall();
-		ballText = Resources.Load<Texture2D>("BallTextures/" + (differentBall + 1));
+		ballTexture = Resources.Load<Texture2D>("BallTextures/" + (differentBall + 1));
 	}
 
 	/// <summary>
@@ -75,12 +75,12 @@ public class PlayerTwo : MonoBehaviour
 	/// </summary>
 	private int GetDifferentBall()
 	{
-		int num = Random.Range(0, 9);
-		while (num == EquipmentManager.activeBall)
+		int ball = Random.Range(0, 9);
+		while (ball == EquipmentManager.activeBall)
 		{
-			num = Random.Range(0, 9);
+			ball = Random.Range(0, 9);
 		}
-		return num;
+		return ball;
 	}
 
 	private void OnEnable()
@@ -142,8 +142,8 @@ public class PlayerTwo : MonoBehaviour
 	{
 		// Stops the sound on the first child's DragBall of gManager.player, and halts the velocity
 		// push in FixedUpdate.
-		DragBall component = gManager.player.transform.GetChild(0).GetComponent<DragBall>();
-		component.StopBallSound();
+		DragBall dragBall = gManager.player.transform.GetChild(0).GetComponent<DragBall>();
+		dragBall.StopBallSound();
 		cpuShoot = false;
 	}
 
@@ -153,18 +153,18 @@ public class PlayerTwo : MonoBehaviour
 	/// </summary>
 	public void SetBallPosition()
 	{
-		float num = Random.Range(-0.15f, 0.15f);
-		endPos = new Vector3(num, 0f, 0f);
-		float num2 = Random.Range(-0.25f, 0.25f);
+		float targetX = Random.Range(-0.15f, 0.15f);
+		endPos = new Vector3(targetX, 0f, 0f);
+		float startOffset = Random.Range(-0.25f, 0.25f);
 		starPos.x = 0f;
 		force = Random.Range(5, 17);
-		if (num2 < 0f)
+		if (startOffset < 0f)
 		{
-			starPos.x -= Mathf.Abs(num2);
+			starPos.x -= Mathf.Abs(startOffset);
 		}
 		else
 		{
-			starPos.x += Mathf.Abs(num2);
+			starPos.x += Mathf.Abs(startOffset);
 		}
 		rb.transform.position = starPos;
 		direction = endPos - rb.transform.position;
@@ -216,9 +216,9 @@ public class PlayerTwo : MonoBehaviour
 		if (EquipmentManager.activeBall == differentBall)
 		{
 			differentBall = GetDifferentBall();
-			ballText = Resources.Load<Texture2D>("BallTextures/" + (differentBall + 1));
+			ballTexture = Resources.Load<Texture2D>("BallTextures/" + (differentBall + 1));
 		}
-		ballMaterial.SetTexture(Shader.PropertyToID("_MainTex"), ballText);
+		ballMaterial.SetTexture(Shader.PropertyToID("_MainTex"), ballTexture);
 	}
 
 	private IEnumerator CPUShot()
@@ -231,7 +231,7 @@ public class PlayerTwo : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1f);
 		// soundOn value 0 means sound is enabled.
-		if ((bool)sfxAudio && GameManager.soundOn == 0)
+		if (sfxAudio && GameManager.soundOn == 0)
 		{
 			sfxAudio.volume = AudioManager.SFX_VOLUME;
 			sfxAudio.Play();
@@ -286,14 +286,14 @@ public class PlayerTwo : MonoBehaviour
 
 	private List<int> ScoreCumulative(List<int> rolls)
 	{
-		List<int> list = new List<int>();
-		int num = 0;
-		foreach (int item in ScoreFrames(rolls))
+		List<int> totals = new List<int>();
+		int total = 0;
+		foreach (int frameScore in ScoreFrames(rolls))
 		{
-			num += item;
-			list.Add(num);
+			total += frameScore;
+			totals.Add(total);
 		}
-		return list;
+		return totals;
 	}
 
 	/// <summary>
@@ -301,32 +301,32 @@ public class PlayerTwo : MonoBehaviour
 	/// </summary>
 	private List<int> ScoreFrames(List<int> rolls)
 	{
-		List<int> list = new List<int>();
-		for (int num = 1; num < rolls.Count; num += 2)
+		List<int> frames = new List<int>();
+		for (int i = 1; i < rolls.Count; i += 2)
 		{
-			if (list.Count == 10)
+			if (frames.Count == 10)
 			{
 				break;
 			}
-			if (rolls[num - 1] + rolls[num] < 10)
+			if (rolls[i - 1] + rolls[i] < 10)
 			{
-				list.Add(rolls[num - 1] + rolls[num]);
+				frames.Add(rolls[i - 1] + rolls[i]);
 			}
-			if (rolls.Count - num <= 1)
+			if (rolls.Count - i <= 1)
 			{
 				break;
 			}
-			if (rolls[num - 1] == 10)
+			if (rolls[i - 1] == 10)
 			{
-				num--;
-				list.Add(10 + rolls[num + 1] + rolls[num + 2]);
+				i--;
+				frames.Add(10 + rolls[i + 1] + rolls[i + 2]);
 			}
-			else if (rolls[num - 1] + rolls[num] == 10)
+			else if (rolls[i - 1] + rolls[i] == 10)
 			{
-				list.Add(10 + rolls[num + 1]);
+				frames.Add(10 + rolls[i + 1]);
 			}
 		}
-		return list;
+		return frames;
 	}
 
 	private void PerformAction(ActionManager.Action action)
@@ -351,8 +351,8 @@ public class PlayerTwo : MonoBehaviour
 			PLAYER_TWO_FINISHED = true;
 			scoreboard.GetComponent<TextFlash>().StopTextFlash();
 			scoreboard.GetComponent<Scoreboard>().ResetNameColor();
-			List<int> list = ScoreCumulative(rolls);
-			playerTwoScore = list[list.Count - 1].ToString();
+			List<int> totals = ScoreCumulative(rolls);
+			playerTwoScore = totals[totals.Count - 1].ToString();
 			// Mirror of PlayerOne: hand the turn back until both players are finished.
 			if (PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_TWO_PLAYERS || PlayersManager.CURRENT_GAME_MODE == PlayersManager.GAME_TYPE_VS_CPU)
 			{

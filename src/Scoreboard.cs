@@ -57,7 +57,7 @@ public class Scoreboard : MonoBehaviour
 	{
 		// Saves the starting position so OnEnable and OnDisable can put the board back there after
 		// the animations move it.
-		startPos = base.transform.position;
+		startPos = transform.position;
 	}
 
 	private void Start()
@@ -70,7 +70,7 @@ public class Scoreboard : MonoBehaviour
 	{
 		// Re-enabling clears the stop set by OnGameLeaved, so score sounds play again.
 		canPlay = true;
-		base.transform.position = startPos;
+		transform.position = startPos;
 		if (PlayersManager.ACTIVE_PLAYER == 1)
 		{
 			playerOneButton.image.sprite = orangeButton;
@@ -151,7 +151,7 @@ public class Scoreboard : MonoBehaviour
 	{
 		playerOneName.color = Color.white;
 		playerTwoName.color = Color.white;
-		base.transform.position = startPos;
+		transform.position = startPos;
 		EventManager.onRollStart -= EventManager_OnRollStart;
 		EventManager.onPinDownCalculated -= EventManager_OnPinDownCalculated;
 		EventManager.onGameLeaved -= EventManager_OnGameLeaved;
@@ -218,10 +218,10 @@ public class Scoreboard : MonoBehaviour
 	public void FillRollsOne(List<int> rolls, bool sound)
 	{
 		int index = 0;
-		string text = FormatRolls(rolls);
-		for (int i = 0; i < text.Length; i++)
+		string formattedRolls = FormatRolls(rolls);
+		for (int i = 0; i < formattedRolls.Length; i++)
 		{
-			rollTexts[i].text = text[i].ToString();
+			rollTexts[i].text = formattedRolls[i].ToString();
 			index = i;
 		}
 		isSound = sound;
@@ -283,10 +283,10 @@ public class Scoreboard : MonoBehaviour
 	public void FillRollsTwo(List<int> rolls, bool sound)
 	{
 		int index = 0;
-		string text = FormatRolls(rolls);
-		for (int i = 0; i < text.Length; i++)
+		string formattedRolls = FormatRolls(rolls);
+		for (int i = 0; i < formattedRolls.Length; i++)
 		{
-			rollTexts[i].text = text[i].ToString();
+			rollTexts[i].text = formattedRolls[i].ToString();
 			index = i;
 		}
 		isSound = sound;
@@ -364,41 +364,41 @@ public class Scoreboard : MonoBehaviour
 	/// </summary>
 	public static string FormatRolls(List<int> rolls)
 	{
-		string text = string.Empty;
+		string formattedRolls = string.Empty;
 		for (int i = 0; i < rolls.Count; i++)
 		{
 			// Gives the one-based slot this roll will fill.
-			int num = text.Length + 1;
+			int position = formattedRolls.Length + 1;
 			if (rolls[i] == 0)
 			{
-				text += "0";
+				formattedRolls += "0";
 			}
-			else if (num % 2 == 0 && rolls[i - 1] + rolls[i] == 10)
+			else if (position % 2 == 0 && rolls[i - 1] + rolls[i] == 10)
 			{
-				text += "/";
+				formattedRolls += "/";
 			}
-			else if (num == 21 && rolls[i] == 10 && rolls[i - 1] != 0)
+			else if (position == 21 && rolls[i] == 10 && rolls[i - 1] != 0)
 			{
-				text += "X";
+				formattedRolls += "X";
 			}
-			else if (num == 21 && rolls[i - 2] == 10 && rolls[i - 1] != 10 && rolls[i - 1] + rolls[i] == 10)
+			else if (position == 21 && rolls[i - 2] == 10 && rolls[i - 1] != 10 && rolls[i - 1] + rolls[i] == 10)
 			{
-				text += "/";
+				formattedRolls += "/";
 			}
-			else if (num >= 19 && rolls[i] == 10)
+			else if (position >= 19 && rolls[i] == 10)
 			{
-				text += "X";
+				formattedRolls += "X";
 			}
 			else if (rolls[i] == 10)
 			{
-				text += "X-";
+				formattedRolls += "X-";
 			}
 			else
 			{
-				text += rolls[i].ToString();
+				formattedRolls += rolls[i].ToString();
 			}
 		}
-		return text;
+		return formattedRolls;
 	}
 
 	public void SetNames(int gameType, GameManager gManager)

@@ -38,18 +38,17 @@ public class SetTextureOnStart : MonoBehaviour
 
 	public void SetBillboardTexture()
 	{
-		Texture2D value = Resources.Load<Texture2D>("BillboardTextures/" + FlagsValues.SelectedLanguageToCountryCode(selectedLanguage));
-		Texture2D texture2D = Resources.Load<Texture2D>("BillboardTextures/" + FlagsValues.SelectedLanguageToCountryCode(selectedLanguage));
-		billboard.SetTexture(Shader.PropertyToID("_MainTex"), value);
-		billboard.SetTexture(Shader.PropertyToID("_EmissionMap"), value);
+		Texture2D billboardTexture = Resources.Load<Texture2D>("BillboardTextures/" + FlagsValues.SelectedLanguageToCountryCode(selectedLanguage));
+		billboard.SetTexture(Shader.PropertyToID("_MainTex"), billboardTexture);
+		billboard.SetTexture(Shader.PropertyToID("_EmissionMap"), billboardTexture);
 	}
 
 	public void SetPinFlagTexture()
 	{
 		// Uses Localization.selectedLanguage, not the PlayerPrefs value the billboard uses.
-		Texture2D value = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(Localization.selectedLanguage));
-		flag.SetTexture(Shader.PropertyToID("_MainTex"), value);
-		flag.SetTexture(Shader.PropertyToID("_EmissionMap"), value);
+		Texture2D flagTexture = Resources.Load<Texture2D>("Sprites/Flags/" + FlagsValues.SelectedLanguageToCountryCode(Localization.selectedLanguage));
+		flag.SetTexture(Shader.PropertyToID("_MainTex"), flagTexture);
+		flag.SetTexture(Shader.PropertyToID("_EmissionMap"), flagTexture);
 	}
 
 	public void SetPinTexture()

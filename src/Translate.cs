@@ -21,8 +21,7 @@ public class Translate
 		if (www.isDone && string.IsNullOrEmpty(www.error))
 		{
 			// The reply is a JSON array whose first element lists the translated segments.
-			string N = System.Text.Json.JsonDocument.Parse(www.text).RootElement[0][0][0].GetString();
-			string translatedText = N;
+			string translatedText = System.Text.Json.JsonDocument.Parse(www.text).RootElement[0][0][0].GetString();
 			result(translatedText);
 		}
 	}
