@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 16: choosing a language on the flags panel.</summary>
+/// <summary>Choosing a language on the flags panel.</summary>
 public class LanguageTests : Play
 {
     private static string Reversed(string text) => new string(text.Reverse().ToArray());

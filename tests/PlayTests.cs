@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs of play: throws, whole games in each mode, newspaper, cameras, pause, disco and sounds.</summary>
+/// <summary>Play: throws, whole games in each mode, newspaper, cameras, pause, disco and sounds.</summary>
 public class PlayTests : Play
 {
     private static CameraManager Cameras => GameManager.instance.GetCameraManager();

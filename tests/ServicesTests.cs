@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs that go through the services: purchases, ads, leaderboard, share, push and translation.</summary>
+/// <summary>What goes through the services: purchases, ads, leaderboard, share, push and translation.</summary>
 public class ServicesTests : Play
 {
     [Fact]

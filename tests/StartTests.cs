@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs of the start: launch, menus, players, options, equipment, stats, quit, background, reset, scene effects.</summary>
+/// <summary>The start: launch, menus, players, options, equipment, stats, quit, background, reset, scene effects.</summary>
 public class StartTests : Play
 {
     [Fact]
