@@ -10,14 +10,14 @@ namespace GoogleMobileAds.Common
   public interface IAdLoaderClient
   {
 
-    ///Called when a native ad is received.">
+    /// Called when a native ad is received.
     event EventHandler<CustomNativeEventArgs>
         OnCustomNativeTemplateAdLoaded;
 
     /// Called when an ad request failed to load.
     event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-    /// Loads an ad.">
+    /// Loads an ad.
     void LoadAd(AdRequest request);
   }
 }
